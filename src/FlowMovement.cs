@@ -177,10 +177,11 @@ public class FlowMovement : MonoBehaviour
         thisTransform.position = nt * nt * nt * flowDepartingRaised + nt * nt * 3 * interpolationProgress * firstMainSpline
             + nt * 3 * interpolationProgress * interpolationProgress * lastMainSpline + interpolationProgress * interpolationProgress * interpolationProgress * flowDestinationRaised;
 
-        // Progress is clamped to 1 and the particle is hidden but kept.
+        // Progress is clamped to 1; the arrived particle is hidden and fades out over fadeTime.
         if (1.0f <= interpolationProgress)
         {
             interpolationProgress = 1.0f;
+            fadeTime -= Time.deltaTime;
             if (myRender.enabled)
                 myRender.enabled = false;
         }

@@ -26,6 +26,8 @@ public class InGameCameraScriptMenuOnGui : MonoBehaviour
         {
             hold = true;
         }
+        foreach (GameObject go in (GameObject[])FindObjectsOfType(typeof(GameObject)))
+            go.SendMessage(hold ? "OnPauseGame" : "OnResumeGame", SendMessageOptions.DontRequireReceiver);
     }
 
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Copies the inspector array into a static field so that static ChangeLevel can reach it.
-/// ChangeLevel's body is empty, so switching state has no effect.
+/// ChangeLevel shows the menu of the given state and hides the others.
 /// </summary>
 public class ToggleMenu : MonoBehaviour
 {
@@ -33,5 +33,7 @@ public class ToggleMenu : MonoBehaviour
 
     public static void ChangeLevel(State state)
     {
+        for (int i = 0; i < menus.Length; i++)
+            menus[i].SetActive(i == (int)state);
     }
 }

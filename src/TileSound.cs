@@ -1,0 +1,4 @@
+public class TileSound
+{
+    public static int soundsPlaying = 0;
+}

@@ -1,0 +1,8 @@
+public enum TileType
+{
+    Neutral,
+    Plant,
+    Machine,
+    Special,
+    Ball,
+}
