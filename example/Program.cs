@@ -142,10 +142,7 @@ public class Program
             case "tiles":
                 foreach (TileScript t in tiles)
                 {
-                    if (t != null)
-                    {
-                        Console.WriteLine("tile " + t.transform.position.x + " " + t.transform.position.z + " " + t.tileHeight + " " + t.currentType);
-                    }
+                    Console.WriteLine("tile " + t.transform.position.x + " " + t.transform.position.z + " " + t.tileHeight + " " + t.currentType);
                 }
                 break;
             case "audio":

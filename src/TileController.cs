@@ -19,6 +19,11 @@ public class TileController : MonoBehaviour
         instance = this;
         InputController.youWonThegame = false;
         InputController.youLostThegame = false;
+        clearCount();
+    }
+
+    private void clearCount()
+    {
         foreach (TileType type in Enum.GetValues(typeof(TileType)))
         {
             tileCount[type] = 0;
@@ -43,14 +48,11 @@ public class TileController : MonoBehaviour
         TileScript[] tiles = (TileScript[])FindObjectsOfType(typeof(TileScript));
         if (recount)
         {
-            Dictionary<TileType, int> count = getInstance(true).tileCount;
-            foreach (TileType type in Enum.GetValues(typeof(TileType)))
-            {
-                count[type] = 0;
-            }
+            TileController con = getInstance(true);
+            con.clearCount();
             foreach (TileScript ts in tiles)
             {
-                count[ts.currentType]++;
+                con.tileCount[ts.currentType]++;
             }
         }
         foreach (TileScript ts in tiles)

@@ -91,7 +91,7 @@ namespace UnityEngine
             }
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (c.done || c.owner == null)
+                if (c.done)
                 {
                     coroutines.Remove(c);
                 }
