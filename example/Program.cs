@@ -146,11 +146,9 @@ public class Program
                 }
                 break;
             case "audio":
-                AudioListener listener = (AudioListener)UnityEngine.Object.FindObjectOfType(typeof(AudioListener));
-                AudioSource[] sources = listener == null ? new AudioSource[0] : listener.GetComponents<AudioSource>();
-                foreach (AudioSource s in sources)
+                foreach (AudioSource s in (AudioSource[])UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
                 {
-                    Console.WriteLine("audio " + (s.clip == null ? "none" : s.clip.name) + " volume " + s.volume + " " + (s.isPlaying ? "playing" : "stopped"));
+                    Console.WriteLine("audio " + s.gameObject.name + ": " + (s.clip == null ? "none" : s.clip.name) + " volume " + s.volume + " " + (s.isPlaying ? "playing" : "stopped"));
                 }
                 break;
             default:

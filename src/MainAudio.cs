@@ -376,7 +376,9 @@ public class MainAudio : MonoBehaviour
         endScreenAmbienceSource.clip = win ? winAmbienceClip : loseAmbienceClip;
         endScreenAmbienceSource.Play();
 
-        StopCoroutine("crossFade");
+        // Stops the running fades and the opening, so no theme fades in after the end.
+        StopAllCoroutines();
+        playTheme = false;
 
         StartCoroutine(crossFade(2, mainPlant, null));
         StartCoroutine(crossFade(2, mainMachine, null));

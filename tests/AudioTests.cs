@@ -97,23 +97,28 @@ public class AudioTests
     }
 
     [Fact]
-    public void winOrLoseFadesEverythingToTheEndAmbience()
+    public void winOrLoseFadesEverythingToTheEndAmbienceAndNoThemeFadesInAfter()
     {
+        // Won while the plant theme's 30-second fade runs; then the machines take the lead.
         level(2, 1);
-        Player.Run(62);
+        Player.Run(40);
         MainAudio.winGame();
-        Player.Run(3);
+        TileController.getInstance(false).tileCount[TileType.Machine] = 5;
+        Player.Run(30);
         Assert.InRange(volume("winAmbienceClip"), 0.049f, 0.051f);
         Assert.True(Scenes.source("winAmbienceClip").isPlaying);
         Assert.True(volume("mainPlantClip") < 0.001f);
         Assert.True(volume("plantDrumBigLoopClip") < 0.001f);
+        Assert.True(volume("mainMachineClip") < 0.001f);
 
+        // Lost during the opening: its end at 30 seconds turns no theme on.
         level(2, 1);
         Player.Run(1);
         MainAudio.loseGame();
-        Player.Run(3);
+        Player.Run(40);
         Assert.InRange(volume("loseAmbienceClip"), 0.049f, 0.051f);
         Assert.True(volume("gameAmbienceClip") < 0.001f);
+        Assert.True(volume("mainPlantClip") < 0.001f);
     }
 
     [Fact]

@@ -357,7 +357,18 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static bool fullScreen;
+        internal static bool isFullScreen;
+
+        // The host shows the switch of the screen mode; here it is logged.
+        public static bool fullScreen
+        {
+            get { return isFullScreen; }
+            set
+            {
+                isFullScreen = value;
+                Player.write("Screen.fullScreen " + value);
+            }
+        }
 
         public static int width
         {

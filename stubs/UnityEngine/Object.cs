@@ -186,7 +186,7 @@ namespace UnityEngine
             {
                 foreach (Component c in components)
                 {
-                    Player.stopCoroutines(c as MonoBehaviour, null);
+                    Player.stopCoroutines(c as MonoBehaviour);
                 }
             }
         }
@@ -384,15 +384,14 @@ namespace UnityEngine
             return Player.startCoroutine(this, routine);
         }
 
-        // Stops only coroutines started by that name.
+        // Stops only coroutines started by that name; nothing here starts one by name.
         public void StopCoroutine(string methodName)
         {
-            Player.stopCoroutines(this, methodName);
         }
 
         public void StopAllCoroutines()
         {
-            Player.stopCoroutines(this, null);
+            Player.stopCoroutines(this);
         }
     }
 
@@ -421,7 +420,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal string methodName;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal float resumeAt;

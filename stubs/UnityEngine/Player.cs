@@ -51,7 +51,7 @@ namespace UnityEngine
             Time.timeSinceLevelLoad = 0;
             Application.loadedLevelName = "";
             Application.loadedLevel = 0;
-            Screen.fullScreen = false;
+            Screen.isFullScreen = false;
             AudioListener.pause = false;
             GUI.color = Color.white;
             Input.mousePosition = Vector3.zero;
@@ -279,11 +279,11 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void stopCoroutines(MonoBehaviour owner, string methodName)
+        internal static void stopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines)
             {
-                if ((object)owner != null && ReferenceEquals(c.owner, owner) && (methodName == null || methodName == c.methodName))
+                if ((object)owner != null && ReferenceEquals(c.owner, owner))
                 {
                     c.done = true;
                 }
@@ -356,7 +356,7 @@ namespace UnityEngine
             }
             else if (component is MonoBehaviour)
             {
-                stopCoroutines((MonoBehaviour)component, null);
+                stopCoroutines((MonoBehaviour)component);
                 send(component, "OnDestroy");
                 component.gameObject.components.Remove(component);
             }
