@@ -148,7 +148,7 @@ public class Program
             case "audio":
                 foreach (AudioSource s in (AudioSource[])UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
                 {
-                    Console.WriteLine("audio " + s.gameObject.name + ": " + (s.clip == null ? "none" : s.clip.name) + " volume " + s.volume + " " + (s.isPlaying ? "playing" : "stopped"));
+                    Console.WriteLine("audio " + s.gameObject.name + ": " + (s.clip == null ? "none" : s.clip.name) + " volume " + s.volume + " " + (s.isPlaying ? "playing" : "stopped") + (s.mute ? " muted" : ""));
                 }
                 break;
             default:

@@ -35,7 +35,7 @@ public class AudioEffects : MonoBehaviour {
 	public IEnumerator fadeToEnd(int i)
 	{
 		// Two-second fade to silence, then the source is destroyed and its id removed.
-		yield return fade(source[i],0,2);
+		yield return StartCoroutine(fade(source[i],0,2));
 		Destroy(source[i]);
 		source.Remove(i);
 	}

@@ -34,14 +34,14 @@ public class FadeToBlack : MonoBehaviour
     IEnumerator fade(float time, float from, float to)
     {
         float orignalTime = time;
-        // The loop ends before reaching 1 - 0 = full, so fadeValue can stop just short of the
-        // target value.
+        // The loop ends before reaching 1 - 0 = full, so the target value is written after it.
         while (time > 0)
         {
             fadeValue = Mathf.Lerp(from, to, (1 - (time / orignalTime)));
             time -= Time.deltaTime;
             yield return null;
         }
+        fadeValue = to;
     }
 
     public void unFade(float time = 2.0f)

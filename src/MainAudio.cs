@@ -53,7 +53,10 @@ public class MainAudio : MonoBehaviour
     /// True while the plant drum loop is the side being faded in.
     /// </summary>
     private bool nature = true;
-    private bool playTheme = true;
+    /// <summary>
+    /// False until the opening ends, so the first update in Start starts no fades.
+    /// </summary>
+    private bool playTheme = false;
     private TileType current;
     private float percentageDiff;
 
@@ -84,6 +87,8 @@ public class MainAudio : MonoBehaviour
         pauseAmbiance.volume = 0;
         pauseAmbiance.loop = true;
         pauseAmbiance.ignoreListenerVolume = true;
+        // Plays on while OnPauseGame pauses the listener.
+        pauseAmbiance.ignoreListenerPause = true;
 
         pauseAmbiance.Play();
 
@@ -332,22 +337,20 @@ public class MainAudio : MonoBehaviour
     }
 
     /// <summary>
-    /// A second mute before unMute overwrites the saved volumes with zeros.
+    /// The fades run on while muted, so unMute plays the layers that lead by then.
     /// </summary>
     public static void mute()
     {
-        //set all audio sources on the listener to 0
+        //mute all audio sources on the listener
         if (mainAudio != null)
         {
             AudioListener listener = (AudioListener)FindObjectOfType(typeof(AudioListener));
 
             sources = listener.GetComponents<AudioSource>();
-            volumes = new float[sources.Length];
 
             for (int i = 0; i < sources.Length; i++)
             {
-                volumes[i] = sources[i].volume; //save current volume
-                sources[i].volume = 0;
+                sources[i].mute = true;
             }
         }
     }
@@ -359,11 +362,10 @@ public class MainAudio : MonoBehaviour
     {
         if (mainAudio != null)
         {
-            // Restores by index, so the listener's sources must not change between mute and
-            // unMute.
+            // Unmutes the sources that mute found on the listener.
             for (int i = 0; i < sources.Length; i++)
             {
-                sources[i].volume = volumes[i];
+                sources[i].mute = false;
             }           
         }
     }
@@ -448,7 +450,8 @@ public class MainAudio : MonoBehaviour
         }
 
         // Same trick: current points at the losing side, so the next update crossfades into the
-        // leading main theme. Inside the -0.02 to 0.05 band, the plant layers fade in directly.
+        // leading main theme. Inside the -0.02 to 0.05 band, the plant theme fades in directly, and
+        // the plant drum too unless machines lead, when the next update fades the machine drum in.
         if (percentageDiff < -0.02)
         {
             current = TileType.Machine;
@@ -461,7 +464,10 @@ public class MainAudio : MonoBehaviour
         else
         {
             StartCoroutine(crossFade(30, null, mainPlant));
-            StartCoroutine(crossFade(20, null, plantDrumBigLoop));
+            if (percentageDiff <= 0)
+            {
+                StartCoroutine(crossFade(20, null, plantDrumBigLoop));
+            }
         
         }
 
@@ -548,12 +554,7 @@ public class MainAudio : MonoBehaviour
     IEnumerator crossFade(float fadeTime, AudioSource from, AudioSource to)
     {
 
-        //if music is Muted, there's no need for a fade
-        if(!GameSettings.musikMuted)
-        {
-
-
-        // The mute check runs once, so muting during a fade does not stop it.
+        // Fades also run while the music is muted, so unMute finds the volumes they reached.
         float originalFadeTime = fadeTime;
         bool isFading = true;
 
@@ -598,8 +599,6 @@ public class MainAudio : MonoBehaviour
 
             yield return null;
             }
-
-        }
     }
 
     /// <summary>
@@ -610,10 +609,6 @@ public class MainAudio : MonoBehaviour
     }
 
     
-    ///<summary>
-    /// Save Volume states for mutest state
-    /// </summary>
-    public static float[] volumes; //save the volume levels
     public static AudioSource[] sources;
     /// <summary>
     /// Set in Start. The last MainAudio to start is the one the static methods use.

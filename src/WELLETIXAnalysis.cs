@@ -15,8 +15,8 @@ public class WELLETIXAnalysis : MonoBehaviour
         postArray.Add("TimeSinceStartup", Time.realtimeSinceStartup);
         postArray.Add("TimeSinceLevelLoad", Time.timeSinceLevelLoad);
         postArray.Add("Version", "1.4_20MB");
-        postArray.Add("URL", Application.absoluteURL);
-        // Only the text is URL-escaped; the other values are sent as they are.
+        postArray.Add("URL", WWW.EscapeURL(Application.absoluteURL));
+        // The page's URL and the text are URL-escaped; the other values are sent as they are.
         postArray.Add("text", WWW.EscapeURL(text));
 
         ArrayList dataArray = new ArrayList();

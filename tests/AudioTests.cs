@@ -30,6 +30,7 @@ public class AudioTests
         Player.Frame(0.02f);
         Assert.Equal(0.05f, pause.volume);
         Assert.True(pause.isPlaying);
+        Assert.True(pause.ignoreListenerPause);
         Assert.False(plant.isPlaying);
         Assert.True(AudioListener.pause);
         Assert.True(Scenes.drew("restart lvl"));
@@ -76,6 +77,14 @@ public class AudioTests
         Assert.InRange(volume("mainPlantClip"), 0.049f, 0.051f);
         Assert.InRange(volume("plantDrumBigLoopClip"), 0.049f, 0.051f);
         Assert.True(volume("mainMachineClip") < 0.001f);
+
+        // Machines counted before MainAudio starts: the opening still plays the ambience alone.
+        Scenes.load("level1");
+        TileController.getInstance(false).tileCount[TileType.Machine] = 2;
+        TileController.getInstance(false).tileCount[TileType.Plant] = 1;
+        Player.Run(20);
+        Assert.True(volume("mainMachineClip") < 0.001f);
+        Assert.True(volume("machineDrumBigLoopClip") < 0.001f);
     }
 
     [Fact]
@@ -122,7 +131,7 @@ public class AudioTests
     }
 
     [Fact]
-    public void mutedMusicStartsAndStaysMuted()
+    public void mutedMusicStartsMutedAndUnmutesToTheLeadingLayers()
     {
         level(2, 1);
         GameSettings.musikMuted = true;
@@ -130,7 +139,12 @@ public class AudioTests
         AudioSource[] sources = Scenes.find<AudioListener>().GetComponents<AudioSource>();
         Assert.Equal(7, sources.Length);
         foreach (AudioSource s in sources)
-            Assert.Equal(0f, s.volume);
+            Assert.True(s.mute);
+        MainAudio.unMute();
+        foreach (AudioSource s in sources)
+            Assert.False(s.mute);
+        Assert.InRange(volume("mainPlantClip"), 0.049f, 0.051f);
+        Assert.True(volume("gameAmbienceClip") < 0.001f);
     }
 
     [Fact]

@@ -111,6 +111,10 @@ namespace UnityEngine
         public float volume = 1;
         public bool loop;
         public bool ignoreListenerVolume;
+        // Plays on while AudioListener.pause is set.
+        public bool ignoreListenerPause;
+        // Silent at any volume.
+        public bool mute;
         public bool playOnAwake = true;
         public float panLevel = 1;
         private bool playing;
