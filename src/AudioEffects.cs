@@ -11,7 +11,7 @@ public class AudioEffects : MonoBehaviour {
 	/// Keys are the ids handed out by RegisterSound. Each sound's AudioSource lives on the main
 	/// camera.
 	/// </summary>
-	static Dictionary<int, AudioSource> source = new Dictionary<int, AudioSource>();
+	static Dictionary<int, AudioSource> sources = new Dictionary<int, AudioSource>();
 	static int id = 0;
 	void Awake () {
 		// Awake must run before any RegisterSound call, because cam is set here.
@@ -20,12 +20,12 @@ public class AudioEffects : MonoBehaviour {
 	
     public static int RegisterSound(AudioClip clip)
     {
-		AudioSource Audio = cam.AddComponent<AudioSource>();
-		Audio.ignoreListenerVolume = false;
+		AudioSource audioSource = cam.AddComponent<AudioSource>();
+		audioSource.ignoreListenerVolume = false;
 
-        Audio.clip = clip;
-        source.Add(id, Audio);
-        Audio.Play();
+        audioSource.clip = clip;
+        sources.Add(id, audioSource);
+        audioSource.Play();
 
         // Returns the id before incrementing it, so the first sound gets 0.
         return id++;
@@ -35,23 +35,23 @@ public class AudioEffects : MonoBehaviour {
 	public IEnumerator fadeToEnd(int i)
 	{
 		// Two-second fade to silence, then the source is destroyed and its id removed.
-		yield return StartCoroutine(fade(source[i],0,2));
-		Destroy(source[i]);
-		source.Remove(i);
+		yield return StartCoroutine(fade(sources[i],0,2));
+		Destroy(sources[i]);
+		sources.Remove(i);
 	}
 	
 	
 
-	private IEnumerator fade(AudioSource temp, float toVolume, float originalTime)
+	private IEnumerator fade(AudioSource audioSource, float toVolume, float originalTime)
 	{
 	    float time = 0;
 	    bool fading = true;
-	    float fromVolume = temp.volume;
+	    float fromVolume = audioSource.volume;
 	    
 	    while(fading)
 	    {
 	    time += Time.deltaTime;
-	    temp.volume = Mathf.Lerp(fromVolume,toVolume,time/originalTime);
+	    audioSource.volume = Mathf.Lerp(fromVolume,toVolume,time/originalTime);
 	    // Lerp clamps t to 1, so the last frame lands exactly on toVolume.
 	    if(time > originalTime)
 	    {

@@ -60,9 +60,9 @@ public class AudioLoader : MonoBehaviour {
         if (AudioHolder != null)
         {
             AudioSource[] sources = AudioHolder.GetComponents<AudioSource>();
-            foreach (AudioSource me in sources)
+            foreach (AudioSource source in sources)
             {
-                me.Play();
+                source.Play();
             }
         }
     }

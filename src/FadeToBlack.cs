@@ -33,11 +33,11 @@ public class FadeToBlack : MonoBehaviour
     /// </summary>
     IEnumerator fade(float time, float from, float to)
     {
-        float orignalTime = time;
+        float originalTime = time;
         // The loop ends before reaching 1 - 0 = full, so the target value is written after it.
         while (time > 0)
         {
-            fadeValue = Mathf.Lerp(from, to, (1 - (time / orignalTime)));
+            fadeValue = Mathf.Lerp(from, to, (1 - (time / originalTime)));
             time -= Time.deltaTime;
             yield return null;
         }

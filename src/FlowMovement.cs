@@ -36,11 +36,11 @@ public class FlowMovement : MonoBehaviour
         thisTransform = transform;
     }
 
-    public void init(WhereDoWeGo destiantionType, TileScript flowSource, TileScript flowDestination = null, float raiseStart = 3.5f, float raiseEnd = 3.5f, bool random = true)
+    public void init(WhereDoWeGo destinationType, TileScript flowSource, TileScript flowDestination = null, float raiseStart = 3.5f, float raiseEnd = 3.5f, bool random = true)
     {
         flowDeparting = flowSource;
         
-        switch (destiantionType)
+        switch (destinationType)
         {
             case WhereDoWeGo.anotherTile:
                 this.flowDestination = flowDestination;

@@ -496,9 +496,9 @@ public class MainAudio : MonoBehaviour
        
     }
 
-    private void pauseAudio(bool boo)
+    private void pauseAudio(bool pause)
     {
-        if (boo)
+        if (pause)
         {
             if (gameAmbienceSource == null)
             {
