@@ -33,7 +33,7 @@ public class AudioLoader : MonoBehaviour {
         listener.name = "Microphone";
         // The search runs before the new listener is added, so it finds the old one and cannot
         // remove the new one.
-        Destroy((AudioListener)FindObjectOfType(typeof(AudioListener)));
+        Destroy(FindObjectOfType(typeof(AudioListener)));
         mic = listener.AddComponent<AudioListener>();
         
         listenerTransform = listener.transform;
@@ -105,8 +105,6 @@ public class AudioLoader : MonoBehaviour {
             {
                 AudioHolder = new GameObject();
             }
-
-            AudioListener mic = (AudioListener)FindObjectOfType(typeof(AudioListener));
 
             AudioSource audio = AudioHolder.AddComponent<AudioSource>();
 

@@ -162,10 +162,9 @@ public class MainAudio : MonoBehaviour
 
         mainMachine.Play();
 
-        TileController con = TileController.getInstance(false);
         // Keeps the controller's own tileCount, so the counts stay current. It must hold Machine,
         // Plant and Neutral keys, or updateMainAudio throws KeyNotFoundException.
-        dictionary = con.tileCount;
+        dictionary = TileController.getInstance(false).tileCount;
 
         updateMainAudio();
         StartCoroutine(AmbienceOrMainTheme());
