@@ -169,7 +169,7 @@ public class MainAudio : MonoBehaviour
         updateMainAudio();
         StartCoroutine(AmbienceOrMainTheme());
 
-        // Runs after every source exists, so the mute snapshot covers all of them.
+        // Runs after every source exists, so mute finds all of them.
         if (GameSettings.musikMuted)
         {
             mute();

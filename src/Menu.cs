@@ -390,8 +390,8 @@ public class Menu : MonoBehaviour
         GUI.depth = -10;
             
             // Plays the hover clip only when some rect reported a hover during this pass.
-            // Otherwise AudioLoader.resetRect is called, presumably so the same sound can play
-            // again on the next hover.
+            // Otherwise AudioLoader.resetRect is called, so the same sound plays again on the next
+            // hover.
             if (hoveringover != (new Rect(0,0,0,0)))
             {
                 AudioLoader.playOneSound(hover, hoveringover);

@@ -112,8 +112,8 @@ public class PlantBehaviour : TileBehaviour
                 flow = scale(flow, 0.5f, 2f);
                 doAttack(flow);
             }
-            // flow is at least 3 in the passive branch and at least 0.5 after scaling, so the wait
-            // runs from about 1.3 s down to 2 s, and from 8 s down to 2 s while attacking.
+            // flow is below 3 in the passive branch, so the wait is over 1.3 s; while attacking it is
+            // scaled to about 0.67 up to 2.17, so the wait runs from 6 s down to about 1.8 s.
             yield return new WaitForSeconds(4 * (1 / flow));
         }
     }
